@@ -288,6 +288,10 @@ public class ControlScript : MonoBehaviour
 
         Application.targetFrameRate = (int)target;
 
+        boostType = boostTypeNum;
+
+        automaticShift = isAutomaticShift;
+
         Debug.Log("Starting Game 1");
         StartGame();
     }
@@ -307,9 +311,9 @@ public class ControlScript : MonoBehaviour
     {
         // Milliseconds of game time. For example, 0.016 s at timeScale 0.5 gives 8, while
         // frameDelta below stays 16 because it ignores timeScale.
-        delta = Time.deltaTime * 1000 * Time.timeScale;
+        delta = Time.unscaledDeltaTime * 1000 * Time.timeScale;
 
-        frameDelta = Time.deltaTime * 1000;
+        frameDelta = Time.unscaledDeltaTime * 1000;
 
         if (Input.GetButtonDown(restartButton))
         {
