@@ -59,8 +59,8 @@ public static class Scenes
 		control.hud = hud.transform;
 		control.title = Make("Title");
 		control.SelectedVehicle = 0;
-		control.spawnPointSet = new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(0, 0, 0) };
-		control.spawnRotation = new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(0, 0, 0) };
+		control.spawnPointSet = new Vector3[3];
+		control.spawnRotation = new Vector3[3];
 		control.vehicles = new[] { Vehicle("Bus", new Vector3(0, 0, 0), true), Vehicle("Bike", new Vector3(10, 0, 0), false) };
 		var player = Make("Player", new Vector3(12, 0, 0));
 		player.tag = "Player";

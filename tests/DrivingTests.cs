@@ -1,12 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class DrivingTests
 {
-	static ControlScript control => Game.Get<ControlScript>("GlobalControl");
-	static GameObject bus => Game.Find("Bus");
-	static float Speed() => Vector3.Dot(bus.rigidbody.velocity, bus.transform.forward);
 
 	[Fact]
 	public void StartingGamePlaySelectsTheVehicleAndRaisesItsBoostToTheFloors()
@@ -132,11 +130,11 @@ public class DrivingTests
 		Scenes.Run(0.02f);
 		Assert.Equal((10f, 20f), (ControlScript.delta, ControlScript.frameDelta));
 
-		var before = Game.Find("GlobalControl");
+		var before = GameObject.Find("GlobalControl");
 		Engine.Press("Restart");
 		Scenes.Run(0.02f);
 		Assert.Equal(1, Time.timeScale);
-		Assert.NotSame(before, Game.Find("GlobalControl"));
+		Assert.NotSame(before, GameObject.Find("GlobalControl"));
 		Assert.Equal("GamePlay", Application.loadedLevelName);
 	}
 
@@ -147,6 +145,6 @@ public class DrivingTests
 		Scenes.Run(0.02f);
 		control.SetCharacterPositionOutsideSelectedVehicle();
 		Assert.False(bus.transform.GetChild(1).gameObject.activeSelf);
-		Assert.Equal(bus.transform.GetChild(0).position, Game.Find("Player").transform.position);
+		Assert.Equal(bus.transform.GetChild(0).position, GameObject.Find("Player").transform.position);
 	}
 }

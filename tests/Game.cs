@@ -16,6 +16,8 @@ static class Game
 		Application.LoadLevel(scene);
 	}
 
-	public static GameObject Find(string name) => GameObject.Find(name);
 	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+	public static ControlScript control => Get<ControlScript>("GlobalControl");
+	public static GameObject bus => GameObject.Find("Bus");
+	public static float Speed() => Vector3.Dot(bus.rigidbody.velocity, bus.transform.forward);
 }

@@ -3,8 +3,8 @@ using Xunit;
 
 public class LevelSelectionTests
 {
-	static bool Locked(int level) => Game.Find("Level" + level).transform.GetChild(0).gameObject.activeSelf;
-	static bool Selected(int level) => Game.Find("Level" + level).transform.GetChild(1).gameObject.activeSelf;
+	static bool Locked(int level) => GameObject.Find("Level" + level).transform.GetChild(0).gameObject.activeSelf;
+	static bool Selected(int level) => GameObject.Find("Level" + level).transform.GetChild(1).gameObject.activeSelf;
 
 	[Fact]
 	public void FreshStartOpensLevelZeroAndATapOnALockedLevelShowsTheDialog()

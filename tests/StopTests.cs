@@ -1,13 +1,11 @@
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class StopTests
 {
-	static ControlScript control => Game.Get<ControlScript>("GlobalControl");
 	static GameController game => Game.Get<GameController>("GlobalControl");
-	static GameObject bus => Game.Find("Bus");
 	static GameObject Stop(int n) => Game.Get<ArrowController>("Arrow").stationArr[n].gameObject;
-	static float Speed() => Vector3.Dot(bus.rigidbody.velocity, bus.transform.forward);
 	static bool Points(ArrowController arrow, GameObject stop)
 	{
 		var way = stop.transform.position - arrow.transform.position;
@@ -82,7 +80,7 @@ public class StopTests
 		Scenes.Run(0.02f);
 		Game.Load("LevelSelection", false);
 		Scenes.Run(0.02f);
-		Assert.True(Game.Find("Level1").transform.GetChild(0).gameObject.activeSelf);
+		Assert.True(GameObject.Find("Level1").transform.GetChild(0).gameObject.activeSelf);
 
 		Game.Get<SelectionUI>("LevelSelection").NextClick();
 		(game.CurrentPickPeople, game.CurrentDropPeople) = (2, 2);
@@ -90,8 +88,8 @@ public class StopTests
 		Assert.Equal(2, GameConstants.LevelLockFrom);
 		Game.Load("LevelSelection", false);
 		Scenes.Run(0.02f);
-		Assert.False(Game.Find("Level1").transform.GetChild(0).gameObject.activeSelf);
-		Assert.True(Game.Find("Level2").transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(GameObject.Find("Level1").transform.GetChild(0).gameObject.activeSelf);
+		Assert.True(GameObject.Find("Level2").transform.GetChild(0).gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -103,8 +101,8 @@ public class StopTests
 		Assert.True(selector.NearestVehicleSelector.activeSelf);
 		game.DriveController.SetActive(false);
 		selector.gameObject.SendMessage("SelecNearestVehicle");
-		Assert.Same(Game.Find("Bike"), control.newVehicle);
-		Assert.Same(Game.Find("Bike").transform, ControlScript.camScript.target);
+		Assert.Same(GameObject.Find("Bike"), control.newVehicle);
+		Assert.Same(GameObject.Find("Bike").transform, ControlScript.camScript.target);
 		Assert.True(game.DriveController.activeSelf);
 
 		selector.transform.position = new Vector3(100, 0, 0);
