@@ -118,11 +118,10 @@ public class ParkingController : MonoBehaviour
 	/// stays open.
 	/// </summary>
 	void  PickPeopleChecking (){		
-		bool  check=true;		
 		int count=0;
 		for( var i=0;i<People.Length;i++){			
 			MoveToBus temp=(MoveToBus)People[i].GetComponent(typeof(MoveToBus));
-			if(temp.isPoliceInBus==check)				
+			if(temp.isPoliceInBus)				
 			{
 				count++;
 				Debug.Log("count "+count+"People.Length "+People.Length);
@@ -178,11 +177,10 @@ public class ParkingController : MonoBehaviour
 	/// Same as the pick check, but uses isPoliceOutBus and caps at NoOfDropPeoples.
 	/// </summary>
 	void  DropPeopleChecking (){		
-		bool check=true;
 		int count=0;
 		for( var i=0;i<People.Length;i++){
 			MoveToBus temp=(MoveToBus)People[i].GetComponent(typeof(MoveToBus));
-			if(temp.isPoliceOutBus==check)
+			if(temp.isPoliceOutBus)
 			{
 				count++;
 				Debug.Log("count "+count+"People.Length "+People.Length);

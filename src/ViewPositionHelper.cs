@@ -9,10 +9,6 @@ public class ViewPositionHelper : MonoBehaviour
     /// </summary>
     public static Vector2 NormalViewPos(Vector2 pos)
     {
-        var a = default(Vector2);
-
-        a = new Vector2(pos.x * Screen.width, pos.y * Screen.height);
-
-        return a;
+        return new Vector2(pos.x * Screen.width, pos.y * Screen.height);
     }
 }
