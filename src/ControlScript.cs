@@ -208,7 +208,7 @@ public class ControlScript : MonoBehaviour
     {
         var target = float.PositiveInfinity;
 
-        Controller = (GameController)this.GetComponent(typeof(GameController));
+        Controller = GetComponent<GameController>();
 
         Character = GameObject.FindGameObjectWithTag("Player");
 
@@ -278,12 +278,12 @@ public class ControlScript : MonoBehaviour
 
         if (cam)
         {
-            camScript = (CameraScript)cam.GetComponent(typeof(CameraScript));
+            camScript = cam.GetComponent<CameraScript>();
         }
 
         if (hud)
         {
-            hudScript = (HUDScript)hud.GetComponent(typeof(HUDScript));
+            hudScript = hud.GetComponent<HUDScript>();
         }
 
         Application.targetFrameRate = (int)target;
@@ -382,7 +382,7 @@ public class ControlScript : MonoBehaviour
 
         newVehicle = vehicle;
 
-        newVehicleScript = (VehicleParent)newVehicle.GetComponent(typeof(VehicleParent));
+        newVehicleScript = newVehicle.GetComponent<VehicleParent>();
 
         newVehicleScript.autoShift = automaticShift;
 

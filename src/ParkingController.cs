@@ -107,7 +107,7 @@ public class ParkingController : MonoBehaviour
 	void  ManagePickPeople (){ 		
 		isCheckingStart=true;
 		for( var i=0;i<People.Length;i++){			
-			MoveToBus temp=(MoveToBus)People[i].GetComponent(typeof(MoveToBus));			
+			MoveToBus temp=People[i].GetComponent<MoveToBus>();			
 			temp.isBusReachedAtPoint=true;
 		}		
 	}
@@ -120,7 +120,7 @@ public class ParkingController : MonoBehaviour
 	void  PickPeopleChecking (){		
 		int count=0;
 		for( var i=0;i<People.Length;i++){			
-			MoveToBus temp=(MoveToBus)People[i].GetComponent(typeof(MoveToBus));
+			MoveToBus temp=People[i].GetComponent<MoveToBus>();
 			if(temp.isPoliceInBus)				
 			{
 				count++;
@@ -165,7 +165,7 @@ public class ParkingController : MonoBehaviour
 		isCheckingStart=true;
 		for( var i=0;i<People.Length;i++){
 			People[i].SetActive(true);			
-			MoveToBus temp=(MoveToBus)People[i].GetComponent(typeof(MoveToBus));
+			MoveToBus temp=People[i].GetComponent<MoveToBus>();
 			// Each passenger is reset before isBusStopAtPoint is set, so they start from the reset
 			// position when they leave.
 			temp.ResetPosition();		
@@ -179,7 +179,7 @@ public class ParkingController : MonoBehaviour
 	void  DropPeopleChecking (){		
 		int count=0;
 		for( var i=0;i<People.Length;i++){
-			MoveToBus temp=(MoveToBus)People[i].GetComponent(typeof(MoveToBus));
+			MoveToBus temp=People[i].GetComponent<MoveToBus>();
 			if(temp.isPoliceOutBus)
 			{
 				count++;

@@ -16,7 +16,7 @@ public class VehicleSelector : MonoBehaviour {
 		Vehicles = GameObject.FindGameObjectsWithTag("Vehicle");
 		// Runs every second, starting now.
 		InvokeRepeating ("RefreshNearestVehicle", 0, 1f);//1f is refresh time
-		control=(ControlScript)GameObject.Find ("GlobalControl").GetComponent(typeof(ControlScript));		
+		control=GameObject.Find ("GlobalControl").GetComponent<ControlScript>();		
 	}
 
 	/// <summary>
