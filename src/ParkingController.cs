@@ -193,6 +193,4 @@ public class ParkingController : MonoBehaviour
 			}
 		}		
 	}
-
-	public void Main(){}
 }

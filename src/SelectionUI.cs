@@ -77,6 +77,4 @@ public class SelectionUI : MonoBehaviour {
 		GameSounds.ButtonAudioSource.Play();
 		Application.LoadLevel("MainMenu");
 	}
-
-	public void Main(){}
 }

@@ -33,6 +33,4 @@ public class SoundController : MonoBehaviour
 			HornAudioSource=GameConstants.CreateAudioSource( HornAudioClip,this.gameObject );
 		}
 	}
-
-	public void Main(){}
 }

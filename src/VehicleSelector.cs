@@ -60,6 +60,4 @@ public class VehicleSelector : MonoBehaviour {
 	
 	public void Update () {
 	}
-
-	public void Main(){}
 }
